@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the BGM for each scene: 1 for in-game, 2 for result, anything else for the title.
+/// </summary>
+public class AutoBGMSwitcher : MonoBehaviour
+{
+	private void Start()
+	{
+		// Delays the first switch by 0.01 s, then follows every later scene load through
+		// OnLoadedScene.
+		StartCoroutine(this.DelayMethod(0.01f, () =>
+		{
+			this.ChangeBGM(SingletonMonoBehaviour<SceneNavigator>.Instance.CurrentSceneNo);
+		}));
+
+		SingletonMonoBehaviour<SceneNavigator>.Instance.OnLoadedScene += this.ChangeBGM;
+	}
+
+	private void ChangeBGM(int sceneNo)
+	{
+		if(sceneNo == 1)
+		{
+			BGMManager.Instance.PlayBGM("BGM_InGame");
+		}
+		else if(sceneNo == 2)
+		{
+			BGMManager.Instance.PlayBGM("BGM_Result");
+		}
+		else
+		{
+			BGMManager.Instance.PlayBGM("BGM_Title");
+		}
+	}
+}

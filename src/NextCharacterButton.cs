@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NextCharacterButton : ButtonAssistant {
+
+	/// <summary>
+	/// Only forwards to the base click handling.
+	/// </summary>
+	protected override void OnClick()
+	{
+		base.OnClick();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// ハイスコアつけてくれるスクリプトなんだぜ
+/// </summary>
+[ExecuteInEditMode]
+public class TitleBestLabel : BestLabel
+{
+}

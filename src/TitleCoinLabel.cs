@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// コイン数をつけてくれるスクリプトなんだぜ
+/// </summary>
+public class TitleCoinLabel : BestLabel
+{
+}
