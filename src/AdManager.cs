@@ -100,6 +100,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
         this._titleController = null;
         //ランキングに飛び出し広告を入れる
         SingletonMonoBehaviour<RankingManager>.Instance.OnShowLeaderBoard += this._adPlugin.AddAdToLeaderBoard;
+        // シーンを読み込む度にそのシーンの広告にする
+        SingletonMonoBehaviour<SceneNavigator>.Instance.OnLoadedScene += _ => UpdateAdWithScene(SingletonMonoBehaviour<SceneNavigator>.Instance.CurrentSceneName);
 
         // Initialisation is signalled locally with "false", so the reviewing flag starts off and
         // the current scene's ad is updated without a splash.

@@ -124,8 +124,8 @@ public class BallBehaviour : MonoBehaviour
 			_clothEffectLeft.enabled = false;
 			_clothEffectRight.enabled = false;
 			float diffX = 0;
-			// When the ball is within 2 units of the left goal's height, it lands 3 units further
-			// out. Both branches measure against the left goal.
+			// When the ball is within 2 units of the left goal's height, it lands 3 units inside
+			// the edge, past the hoop there. Both branches measure against the left goal.
 			if(transform.position.y >= _leftGoal.transform.position.y - 2)
 			{
 				if (transform.position.y <= _leftGoal.transform.position.y + 2)
@@ -135,7 +135,7 @@ public class BallBehaviour : MonoBehaviour
 			}
 
 			_rigitBody.isKinematic = true;
-			transform.position = new Vector3(_screenSize.x * 0.5f + diffX, transform.position.y, 2);
+			transform.position = new Vector3(_screenSize.x * 0.5f - diffX, transform.position.y, 2);
 			var seq = DOTween.Sequence();
 			seq.PrependInterval(0.05f);
 			seq.AppendCallback(() => 
@@ -158,7 +158,7 @@ public class BallBehaviour : MonoBehaviour
 					diffX = 3.0f;
 				}
 			}
-			transform.position = new Vector3((-_screenSize.x) * 0.5f - diffX, transform.position.y, 2);
+			transform.position = new Vector3((-_screenSize.x) * 0.5f + diffX, transform.position.y, 2);
 			var seq = DOTween.Sequence();
 			seq.PrependInterval(0.05f);
 			seq.AppendCallback(() => 

@@ -142,6 +142,11 @@ public class GachaController : MonoBehaviour {
         }
         // The "new" flag must be read before setUnLockBall below. Otherwise it is always false.
         _isShowNew = !UserData.isUnlockBall(targetIndex);
+        // SelectBallController centres this ball and shows NEW for it when coming from here.
+        UserData.setNewGachaBall(targetIndex);
+        if (_isShowNew) {
+            UserData.setGetNewChar(true);
+        }
         UserData.setUnLockBall(targetIndex, true);
         getBallArrays();
     }

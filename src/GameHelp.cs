@@ -20,7 +20,7 @@ public class GameHelp : MonoBehaviour
             GetComponent<Canvas>().enabled = true;
         }
         
-        if (SingletonMonoBehaviour<SceneNavigator>.Instance.BeforeSceneName.AnyEqual("", "Game", "Result"))
+        if (SingletonMonoBehaviour<SceneNavigator>.Instance.BeforeSceneName.AnyEqual("", "Game", "Result", "LevelSelect", "Load", "ModeSelect"))
         {
 			SingletonMonoBehaviour<GameManager>.Instance.Begin();
         }

@@ -60,6 +60,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     {
         _score += score;
         _ScoreLabel.text = _score.ToString();
+        this.OnChangeScore(this._score);
     }
 
     public void SetScore(int score)
@@ -80,6 +81,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         SingletonMonoBehaviour<SEManager>.Instance.PlaySE ("SE_Coin", 0f, 1f, 1f);
         _coin += coin;
         _CoinLabel.text = _coin.ToString();
+        this.OnChangeCoin(this._coin);
     }
 
     public void SetCoin(int coin)

@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Has no behaviour of its own, because Start is empty.
+/// The NEW RECORD mark: shown only when the last game set a new record.
 /// </summary>
 public class NewRecordObject : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
+		gameObject.SetActive(CacheData.Entity.IsNewRecored);
 	}
 }
