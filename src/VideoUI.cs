@@ -61,6 +61,8 @@ public class VideoUI : MonoBehaviour
                 }
                 else
                 {
+                    // 広告中に止めた時間を戻さないと、リザルトへの遷移待ちが進まない
+                    Time.timeScale = 1;
                     SingletonMonoBehaviour<GameManager>.Instance.End(true);
                 }
             });

@@ -1,6 +1,5 @@
 // Stand-in for the Game scene file (see Scenes.cs).
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {

@@ -65,7 +65,7 @@ public static class Player
     static void Click(string name)
     {
         var go = GameObject.Find(name);
-        if (go == null) { Console.WriteLine("[player] no active object " + name); return; }
+        if (go == null || go.GetComponentsInParent<Canvas>().Any(c => !c.enabled)) { Console.WriteLine("[player] no visible object " + name); return; }
         var button = go.GetComponent<Button>();
         var nguiButton = go.GetComponent<UIButton>();
         var handlers = go.GetComponents<IPointerDownHandler>();
