@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +20,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", PrefsDir);
         Engine.Reset();
-        typeof(UserData).TypeInitializer.Invoke(null, null);
+        ResetUserData();
         Console.SetOut(_out);
     }
 
@@ -28,6 +29,15 @@ public abstract class GameTest : IDisposable
         Console.SetOut(_console);
         Engine.Reset();
         if (Directory.Exists(PrefsDir)) Directory.Delete(PrefsDir, true);
+    }
+
+    /// <summary>UserData's cached statics as at first use (a type initializer does not run twice).</summary>
+    static void ResetUserData()
+    {
+        foreach (var f in typeof(UserData).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+            if (!f.IsLiteral)
+                f.SetValue(null, f.FieldType == typeof(DateTime) ? new DateTime(2000, 1, 1, 16, 32, 0, DateTimeKind.Local)
+                    : f.FieldType == typeof(Action<bool>) ? new Action<bool>(_ => { }) : Activator.CreateInstance(f.FieldType));
     }
 
     /// <summary>Everything printed so far; Clear() forgets it.</summary>
@@ -46,7 +56,7 @@ public abstract class GameTest : IDisposable
     protected void Restart()
     {
         Engine.Reset();
-        typeof(UserData).TypeInitializer.Invoke(null, null);
+        ResetUserData();
         Start();
     }
 
