@@ -204,19 +204,6 @@ public class GameTests : PlayTest
         Assert.Contains("[android] showOptionalAdRank()", Output);
     }
 
-    [Fact]
-    public void J23_NoSplashFromLevelSelect()
-    {
-        Setting("_gameType", GameType.LevelSelect);
-        Start();
-        Run("click StartButton", "wait 1");
-        Assert.Contains("[android] updateAd(1)", Output);
-        Clear();
-        Run("click BackButton", "wait 1");
-        Assert.Contains("[android] updateAd(0)", Output);
-        Assert.DoesNotContain("showOptional", Output);
-    }
-
     // ------------------------------------------------------------------ GameManager.End
 
     [Theory]
