@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad, OutBounce }
+    public enum Ease { Linear, OutQuad, OutBounce }
 
     /// <summary>Base of tweens and sequences: time, loops, play state, id and completion.</summary>
     public abstract class Tween
@@ -72,8 +72,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.OutBounce:
                     if (t < 1 / 2.75f) return 7.5625f * t * t;
                     if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }

@@ -76,8 +76,6 @@ namespace UnityEngine
 
     public class Renderer : Behaviour
     {
-        public string sortingLayerName = "Default";
-        public int sortingOrder;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
@@ -104,11 +102,10 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1f;
         public bool isKinematic;
-        public bool simulated = true;
 
         internal void Step(float dt)
         {
-            if (isKinematic || !simulated || dt == 0f) return;
+            if (isKinematic || dt == 0f) return;
             velocity = new Vector2(velocity.x, velocity.y + Gravity * gravityScale * dt);
             transform.position += (Vector3)(velocity * dt);
             transform.rotation = Quaternion.Euler(0, 0, angularVelocity * dt) * transform.rotation;
@@ -139,7 +136,7 @@ namespace UnityEngine
     public struct Ray
     {
         public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
     }
 
     public struct RaycastHit

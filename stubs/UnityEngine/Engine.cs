@@ -97,7 +97,7 @@ namespace UnityEngine
             Resources._cache.Clear();
             PlayerPrefs._prefs = null;
             Input._next.Clear(); Input._nextKeys.Clear(); Input._touches.Clear(); Input._keys.Clear();
-            Time.timeScale = 1f; Time.time = 0f; Time.unscaledTime = 0f; Time.frameCount = 0;
+            Time.timeScale = 1f; Time.time = 0f; Time.unscaledTime = 0f;
             Screen.SetResolution(640, 1136, true);
         }
 
@@ -112,7 +112,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = FrameTime;
             Time.time += Time.deltaTime;
             Time.unscaledTime += FrameTime;
-            Time.frameCount++;
 
             foreach (var mb in _pendingStart.ToArray())
             {

@@ -20,7 +20,6 @@ namespace UnityEngine
             set { if (this is Component c) c.gameObject._name = value; else _name = value; }
         }
 
-        public int GetInstanceID() { return _id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return _id; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && _destroyed; }
@@ -34,7 +33,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !(o is null) && !o._destroyed; }
 
-        public static void Destroy(Object obj, float t = 0f) { if (obj) Engine._toDestroy.Add(obj); }
+        public static void Destroy(Object obj) { if (obj) Engine._toDestroy.Add(obj); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -96,7 +95,6 @@ namespace UnityEngine
             get { var p = transform._parent; return _activeSelf && (p == null || p.gameObject.activeInHierarchy); }
         }
         public string tag { get { return _tag; } set { _tag = value; } }
-        public bool CompareTag(string tag) { return _tag == tag; }
         public SceneManagement.Scene scene
         {
             get { return new SceneManagement.Scene(transform.root.gameObject._scene); }
@@ -200,7 +198,6 @@ namespace UnityEngine
             foreach (var go in Engine.Objects) if (go.activeInHierarchy && go._tag == tag) return go;
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
     }
 
     public class Component : Object
@@ -211,7 +208,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-        public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
@@ -249,8 +245,6 @@ namespace UnityEngine
             var m = Engine.FindMessage(GetType(), methodName);
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine._stopped = true; }
-        public void StopAllCoroutines() { foreach (var c in Engine._coroutines) if (c._owner == this) c._stopped = true; }
     }
 
     public class ScriptableObject : Object

@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
     {
         internal string name;
         internal int buildIndex;
-        internal bool isLoaded;
     }
 
     public struct Scene
@@ -22,15 +21,13 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { _data = data; }
         public string name { get { return _data == null ? "" : _data.name; } }
         public int buildIndex { get { return _data == null ? -1 : _data.buildIndex; } }
-        public bool isLoaded { get { return _data != null && _data.isLoaded; } }
-        public bool IsValid() { return _data != null; }
     }
 
     public static class SceneManager
     {
         internal static readonly List<(string name, Action build)> _buildList = new List<(string, Action)>();
         internal static readonly List<SceneData> _loaded = new List<SceneData>();
-        internal static readonly SceneData _dontDestroy = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, isLoaded = true };
+        internal static readonly SceneData _dontDestroy = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
         internal static SceneData _active = new SceneData { name = "", buildIndex = -1 };
         internal static SceneData _building;
         static readonly List<(int index, LoadSceneMode mode)> _pending = new List<(int, LoadSceneMode)>();
@@ -38,7 +35,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static int sceneCount { get { return _loaded.Count; } }
-        public static int sceneCountInBuildSettings { get { return _buildList.Count; } }
         public static Scene GetActiveScene() { return new Scene(_active); }
         public static Scene GetSceneAt(int index) { return new Scene(_loaded[index]); }
 
@@ -70,10 +66,9 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (var go in Engine.Objects)
                     if (go.transform._parent == null && go._scene != _dontDestroy) Engine.DestroyNow(go);
-                foreach (var s in _loaded) s.isLoaded = false;
                 _loaded.Clear();
             }
-            var scene = new SceneData { name = _buildList[index].name, buildIndex = index, isLoaded = true };
+            var scene = new SceneData { name = _buildList[index].name, buildIndex = index };
             _loaded.Add(scene);
             if (mode == LoadSceneMode.Single) _active = scene;
             _building = scene;
