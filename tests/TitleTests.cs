@@ -214,6 +214,8 @@ public class TitleTests : GameTest
         Assert.Equal("1200", Label("Mode2/BestScore"));
         Run("click Mode2", "frames 2");
         Assert.False(Any("EventSystem").activeSelf);
+        Run("click Mode1");
+        Assert.Contains("[player] no active event system for Mode1", Output);
         Assert.Contains("[scene] Load added", Output);
         Assert.Equal("ModeSelect", SceneManager.GetActiveScene().name);
         Assert.Null(GameObject.Find("LoadSceneBack"));

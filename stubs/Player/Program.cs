@@ -61,7 +61,10 @@ public static class Player
         return true;
     }
 
-    /// <summary>Presses NAME as a finger would: its uGUI Button, NGUI UIButton or pointer-down handler.</summary>
+    /// <summary>
+    /// Presses NAME as a finger would: its uGUI Button, NGUI UIButton or pointer-down handler.
+    /// uGUI needs an active EventSystem in the object's own scene (a scene added over another brings its own).
+    /// </summary>
     static void Click(string name)
     {
         var go = GameObject.Find(name);
@@ -70,7 +73,8 @@ public static class Player
         var nguiButton = go.GetComponent<UIButton>();
         var handlers = go.GetComponents<IPointerDownHandler>();
         bool uGui = button != null || handlers.Length > 0;
-        if (uGui && EventSystem.current == null) Console.WriteLine("[player] no active event system for " + name);
+        if (uGui && !Engine.Objects.Any(o => o.scene == go.scene && o.activeInHierarchy && o.GetComponent<EventSystem>() is EventSystem e && e.enabled))
+            Console.WriteLine("[player] no active event system for " + name);
         else if (button != null && button.isActiveAndEnabled && button.interactable) button.onClick.Invoke();
         else if (button == null && nguiButton != null && nguiButton.enabled && nguiButton.isEnabled) EventDelegate.Execute(nguiButton.onClick);
         else if (button == null && nguiButton == null && handlers.Length > 0)
@@ -105,7 +109,7 @@ public static class Player
         Console.WriteLine("bgm: " + (bgm == null ? "none" : bgm.clip.name));
         foreach (var go in Engine.Objects)
         {
-            if (!go.activeInHierarchy || go.GetComponentsInParent<Canvas>().Any(c => !c.enabled)) continue;
+            if (!go.activeInHierarchy || go.transform.lossyScale.x == 0f || go.GetComponentsInParent<Canvas>().Any(c => !c.enabled)) continue;
             var shown = go.GetComponents<Behaviour>().Where(b => b.enabled).Select(Describe).Where(s => s != null).ToList();
             if (shown.Count > 0) Console.WriteLine("  " + Path(go.transform) + ": " + string.Join(", ", shown));
         }

@@ -21,6 +21,10 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { _data = data; }
         public string name { get { return _data == null ? "" : _data.name; } }
         public int buildIndex { get { return _data == null ? -1 : _data.buildIndex; } }
+        public static bool operator ==(Scene a, Scene b) { return a._data == b._data; }
+        public static bool operator !=(Scene a, Scene b) { return a._data != b._data; }
+        public override bool Equals(object other) { return other is Scene s && s._data == _data; }
+        public override int GetHashCode() { return _data == null ? 0 : _data.GetHashCode(); }
     }
 
     public static class SceneManager
