@@ -79,12 +79,6 @@ public class UIButton : UIButtonColor
         var sprite = GetComponent<UISprite>();
         if (!string.IsNullOrEmpty(name) && sprite != null) sprite.spriteName = name;
     }
-
-    /// <summary>The press message: runs the handlers if enabled.</summary>
-    void OnClick()
-    {
-        if (isEnabled) EventDelegate.Execute(onClick);
-    }
 }
 
 /// <summary>A handler in a button's list.</summary>

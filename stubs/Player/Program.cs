@@ -72,13 +72,14 @@ public static class Player
         var button = go.GetComponent<Button>();
         var nguiButton = go.GetComponent<UIButton>();
         var handlers = go.GetComponents<IPointerDownHandler>();
-        bool uGui = button != null || handlers.Length > 0;
-        if (uGui && !Engine.Objects.Any(o => o.scene == go.scene && o.activeInHierarchy && o.GetComponent<EventSystem>() is EventSystem e && e.enabled))
+        var eventSystem = Engine.Objects.Where(o => o.scene == go.scene && o.activeInHierarchy)
+            .Select(o => o.GetComponent<EventSystem>()).FirstOrDefault(e => e != null && e.enabled);
+        if ((button != null || handlers.Length > 0) && eventSystem == null)
             Console.WriteLine("[player] no active event system for " + name);
         else if (button != null && button.isActiveAndEnabled && button.interactable) button.onClick.Invoke();
-        else if (button == null && nguiButton != null && nguiButton.enabled && nguiButton.isEnabled) EventDelegate.Execute(nguiButton.onClick);
+        else if (button == null && nguiButton != null && nguiButton.isEnabled) EventDelegate.Execute(nguiButton.onClick);
         else if (button == null && nguiButton == null && handlers.Length > 0)
-            foreach (var h in handlers) h.OnPointerDown(new PointerEventData(EventSystem.current));
+            foreach (var h in handlers) h.OnPointerDown(new PointerEventData(eventSystem));
         else Console.WriteLine("[player] " + name + " does not respond");
     }
 

@@ -351,7 +351,6 @@ namespace UnityEngine
                 var cc = CloneTree(child.gameObject, map);
                 cc.transform._parent = go.transform;
                 go.transform._children.Add(cc.transform);
-                cc._scene = null;
             }
             foreach (var c in go._components) if (!(c is Transform)) Added(c);
             return go;

@@ -154,9 +154,8 @@ namespace UnityEngine
         }
         public T GetComponentInParent<T>()
         {
-            for (var t = transform; t != null; t = t._parent)
-                foreach (var c in t.gameObject._components) if (!c._destroyed && c is T x) return x;
-            return default(T);
+            var all = GetComponentsInParent<T>();
+            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInParent<T>()
@@ -316,8 +315,8 @@ namespace UnityEngine
             Quaternion rot = rotation;
             bool wasActive = gameObject.activeInHierarchy;
             if (_parent != null) _parent._children.Remove(this);
-            else if (p != null) gameObject._scene = null;
-            if (p == null) gameObject._scene = _parent == null ? gameObject._scene : _parent.root.gameObject._scene;
+            // Only a root's scene is read; a child that becomes a root keeps its old root's scene.
+            if (p == null && _parent != null) gameObject._scene = _parent.root.gameObject._scene;
             _parent = p;
             if (p != null) p._children.Add(this);
             if (worldPositionStays)

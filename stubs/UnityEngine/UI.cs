@@ -34,22 +34,7 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
 
-    public class EventSystem : UIBehaviour
-    {
-        /// <summary>The first active, enabled event system.</summary>
-        public static EventSystem current
-        {
-            get
-            {
-                foreach (var go in Engine.Objects)
-                {
-                    var es = go.activeInHierarchy ? go.GetComponent<EventSystem>() : null;
-                    if (es != null && es.enabled) return es;
-                }
-                return null;
-            }
-        }
-    }
+    public class EventSystem : UIBehaviour { }
 
     public class BaseEventData
     {
