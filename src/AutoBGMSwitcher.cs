@@ -8,13 +8,13 @@ public class AutoBGMSwitcher : MonoBehaviour
 	private void Start()
 	{
 		// Delays the first switch by 0.01 s, then follows every later scene load through
-		// OnLoadedScene.
+		// OnLoadedScene by the active scene, so an additive StageN keeps the game's track.
 		StartCoroutine(this.DelayMethod(0.01f, () =>
 		{
 			this.ChangeBGM(SingletonMonoBehaviour<SceneNavigator>.Instance.CurrentSceneNo);
 		}));
 
-		SingletonMonoBehaviour<SceneNavigator>.Instance.OnLoadedScene += this.ChangeBGM;
+		SingletonMonoBehaviour<SceneNavigator>.Instance.OnLoadedScene += _ => this.ChangeBGM(SingletonMonoBehaviour<SceneNavigator>.Instance.CurrentSceneNo);
 	}
 
 	private void ChangeBGM(int sceneNo)

@@ -158,6 +158,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         }
 
         UserData.setFirstTime();
+        UserData.PlayCount++;
 
         this._isPlayingGame = false;
 

@@ -197,7 +197,7 @@ public class GameTests : PlayTest
         TimeUp();
         Run("wait 1.5");
         Assert.Contains("[android] updateAd(4)", Output);
-        Assert.Contains("[android] showOptionalAd(0)", Output);
+        Assert.Contains("[android] showOptionalAd(1)", Output);
         Clear();
         Run("click BackTitle", "wait 1");
         Assert.Contains("[android] updateAd(0)", Output);
@@ -235,6 +235,7 @@ public class GameTests : PlayTest
         Assert.Equal(2, UserData.HighScore);
         Assert.Equal(1, UserData.TotalCoin);
         Assert.Equal(2, CacheData.Entity.CurrentScore);
+        Assert.Equal(1, UserData.PlayCount);
         Run("wait 3");
         Assert.Equal(1, Count("[scene] Result loaded"));
     }

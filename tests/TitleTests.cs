@@ -195,6 +195,7 @@ public class TitleTests : GameTest
         Run("click LoadEndButton", "wait 1");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Contains("[scene] Stage11 added", Output);
+        Assert.Equal("BGM_InGame", Bgm());
         Assert.Equal("11", Label("GameStageNoLabel"));
         Run("wait 31", "enter Ground", "wait 2", "click NextLevel", "wait 1");
         Assert.Contains("[scene] Stage12 added", Output);
@@ -344,7 +345,7 @@ public class TitleTests : GameTest
     }
 
     [Theory]
-    [InlineData("Game", "Result", "[android] showOptionalAd(0)")]
+    [InlineData("Game", "Result", "[android] showOptionalAd(3)")]
     [InlineData("Result", "Title", "[android] showOptionalAdRank()")]
     [InlineData("Title", "Game", null)]
     [InlineData("LevelSelect", "Title", null)]
@@ -354,6 +355,7 @@ public class TitleTests : GameTest
         Start();
         SceneManager.LoadScene(from);
         Run("frames 1");
+        UserData.PlayCount += 3;
         Clear();
         SceneNavigator.Instance.MoveSceneFade(to);
         Run("wait 1");
