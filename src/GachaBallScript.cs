@@ -1,8 +1,11 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
+using System.Collections.Generic;
 
 public class GachaBallScript : MonoBehaviour {
+
+	private Dictionary<UISprite, float> _tilts = new Dictionary<UISprite, float>();
 
 
 	void Start () {
@@ -15,6 +18,7 @@ public class GachaBallScript : MonoBehaviour {
 			{
 				float rotateValue = Random.Range(0f, 180f);
 				cp.transform.rotation = Quaternion.Euler(0f, 0f, rotateValue);
+				_tilts[cp] = rotateValue;
 
 			}
 		}
@@ -31,9 +35,9 @@ public class GachaBallScript : MonoBehaviour {
 					float rotateValue1 = Random.Range(-10f, 10f);
 					float rotateValue2 = Random.Range(-10f, 10f);
 
-					// Saved before tweening so the last step returns here; the two wobble angles
-					// are absolute, not offsets from it.
-					float currentRotateValue = child.transform.rotation.eulerAngles.z;
+					// The last step returns to the tilt from Start, even when pressed mid-wobble;
+					// the two wobble angles are absolute, not offsets from it.
+					float currentRotateValue = _tilts.GetValueOrDefault(child, child.transform.rotation.eulerAngles.z);
 
 					child.transform.DORotate (new Vector3 (0f, 0f, rotateValue1), 0.5f).OnComplete (delegate {
 						child.transform.DORotate (new Vector3 (0f, 0f, rotateValue2), 0.5f).OnComplete (delegate {

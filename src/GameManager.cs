@@ -219,6 +219,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
     /// </summary>
     public void OnFinishVideoReward()
     {
+        this._coin += 20;
         UserData.TotalCoin += 20;
     }
     #endregion

@@ -547,11 +547,13 @@ public class SelectBallController : MonoBehaviour {
 		
 		if (_shouldRunSmooth)
 		{
+			// The step decays by 0.99 for each ball, so with five balls it shrinks by about 5% per
+			// frame, and every ball moves by the same step. Below MIN_MOVE_VALUE the row snaps to
+			// the nearest ball.
+			_globalDeltaMove *= Mathf.Pow(0.99f, _characters.Count);
 			foreach(GameObject obj in _characters)
 			{
-				// The 0.99 decay is applied once per ball, so with five balls the step shrinks by
-				// about 5% per frame. Below MIN_MOVE_VALUE the row snaps to the nearest ball.
-				obj.transform.AddPositionX(_globalDeltaMove *= 0.99f);
+				obj.transform.AddPositionX(_globalDeltaMove);
 			}
 			
 			if (Mathf.Abs(_globalDeltaMove) <= MIN_MOVE_VALUE)

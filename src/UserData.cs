@@ -95,7 +95,6 @@ public static class UserData
 		{
 			if (!_isInitializedPlayCount)
 			{
-				PlayerPrefsUtility.Save(PLAY_COUNT_KEY, 0);
 				_playCount = 0;
 
 				_playCount = PlayerPrefsUtility.Load(PLAY_COUNT_KEY, _playCount);

@@ -184,6 +184,10 @@ public class BallTests : PlayTest
         Assert.Equal(2, UserData.getLastUseBall());
         Assert.EndsWith("[scene] Result loaded", Output.TrimEnd().Split('\n').Last(l => l.StartsWith("[scene]")));
         Run("click CollectionButton", "wait 1", "click NextButton", "wait 1");
+        Run("touch began 400 568", "touch moved 300 568", "touch ended 280 568", "wait 3");
+        var row = Row();
+        for (int i = 1; i < row.Length; i++)
+            Assert.Equal(2f, row[i].transform.position.x - row[i - 1].transform.position.x, 3);
         UserData.setCurrentBall(3);
         Run("click BackButton", "wait 1");
         Assert.Equal(2, UserData.getCurrentBall());

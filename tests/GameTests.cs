@@ -152,7 +152,7 @@ public class GameTests : PlayTest
         Assert.Contains("[android] showNativeAd(true)", Output);
         Run("click YesButton");
         Assert.Contains("[android] showMovieAd()", Output);
-        Run("send NativeManager FinishedPlayingMovieAd true");
+        Run("send NativeManager FinishedPlayingMovieAd true", "send GameManager OnFinishVideoReward");
         Assert.False(Dir.IsEndGame);
         Assert.True(GM.IsPlayingGame);
         Clear();
@@ -165,7 +165,7 @@ public class GameTests : PlayTest
         Run("wait 0.5");
         Assert.Contains("[scene] Result loaded", Output);
         Assert.Equal(1, UserData.HighScore);
-        Assert.Equal(1, UserData.TotalCoin);
+        Assert.Equal(21, UserData.TotalCoin);
         Assert.Equal(1, CacheData.Entity.CurrentScore);
         Assert.True(CacheData.Entity.IsNewRecored);
     }

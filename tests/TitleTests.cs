@@ -257,6 +257,7 @@ public class TitleTests : GameTest
         Restart();
         Assert.Equal(1, UserData.HighScore);
         Assert.Equal(1, UserData.TotalCoin);
+        Assert.Equal(1, UserData.PlayCount);
         Assert.True(UserData.isUnlockBall(3));
         Assert.True(UserData.IsMute);
         Assert.InRange(UserData.TimeOfPushedHouseAdButton, DateTime.Now.AddMinutes(-1), DateTime.Now);
