@@ -19,11 +19,11 @@ public class AutoBGMSwitcher : MonoBehaviour
 
 	private void ChangeBGM(int sceneNo)
 	{
-		if(sceneNo == 1)
+		if(sceneNo == SceneNo.GAME)
 		{
 			BGMManager.Instance.PlayBGM("BGM_InGame");
 		}
-		else if(sceneNo == 2)
+		else if(sceneNo == SceneNo.RESULT)
 		{
 			BGMManager.Instance.PlayBGM("BGM_Result");
 		}

@@ -151,7 +151,7 @@ public class SelectBallController : MonoBehaviour {
 			
 			GameObject instance = Instantiate (_prefapsInstance [index - 1], transform) as GameObject;
 			instance.gameObject.GetComponent<BallBehaviour> ().Index = index;
-			instance.transform.localScale = new Vector3 (0.85f, 0.85f, 0.85f);
+			instance.transform.localScale = new Vector3 (MIN_SCALE, MIN_SCALE, MIN_SCALE);
 			instance.SetActive (true);
 			// A locked ball shows its children tagged LockBall.
 			if (!UserData.isUnlockBall (index))
@@ -411,7 +411,7 @@ public class SelectBallController : MonoBehaviour {
 				
 				GameObject instance = Instantiate (_prefapsInstance [num - 1], transform) as GameObject;
 				instance.gameObject.GetComponent<BallBehaviour> ().Index = num;
-				instance.transform.localScale = new Vector3 (0.85f, 0.85f, 0.85f);
+				instance.transform.localScale = new Vector3 (MIN_SCALE, MIN_SCALE, MIN_SCALE);
 				instance.SetActive (true);
 				if (!UserData.isUnlockBall (num))
 				{
@@ -450,7 +450,7 @@ public class SelectBallController : MonoBehaviour {
 				
 				GameObject instance = Instantiate(_prefapsInstance[num - 1], transform) as GameObject;
 				instance.gameObject.GetComponent<BallBehaviour>().Index = num;
-				instance.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
+				instance.transform.localScale = new Vector3(MIN_SCALE, MIN_SCALE, MIN_SCALE);
 				instance.SetActive(true);
 				if (!UserData.isUnlockBall (num))
 				{
