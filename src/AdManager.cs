@@ -123,7 +123,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
     private void ShowSplashAdIfNeeded (int sceneNo)
     {
         // シーンの遷移元がLevelSelectまたはmodeSelectの場合はSplashを出さない
-        if( SingletonMonoBehaviour<SceneNavigator>.Instance.BeforeSceneName.AnyEqual(new string[]{ "LevelSelect", "ModeSelect" })) {
+        if( SingletonMonoBehaviour<SceneNavigator>.Instance.BeforeSceneName.AnyEqual("LevelSelect", "ModeSelect")) {
             // Arriving from LevelSelect or ModeSelect never shows a splash.
             return;
         }

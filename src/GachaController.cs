@@ -109,19 +109,14 @@ public class GachaController : MonoBehaviour {
         if ((targetIndex >= 10 && targetIndex <= 12) || (targetIndex >= 22 && targetIndex <= 24)) {
             isYellow = false;
         }
-        string tempString = string.Format("gacha_ball_{0}", targetIndex);
-        _ballGachaSprite.spriteName = tempString;
+        _ballGachaSprite.spriteName = string.Format("gacha_ball_{0}", targetIndex);
         if (isYellow) {
-            string tempString2 = string.Format("gacha_hit_1");
-            _ballSprite1.spriteName = tempString2;
-            string tempString3 = string.Format("gacha_capsule_1");
-            _mainBallSprite.spriteName = tempString3;
+            _ballSprite1.spriteName = "gacha_hit_1";
+            _mainBallSprite.spriteName = "gacha_capsule_1";
         }
         else {
-            string tempString2 = string.Format("gacha_hit_2");
-            _ballSprite1.spriteName = tempString2;
-            string tempString3 = string.Format("gacha_capsule_2");
-            _mainBallSprite.spriteName = tempString3;
+            _ballSprite1.spriteName = "gacha_hit_2";
+            _mainBallSprite.spriteName = "gacha_capsule_2";
         }
         // This count is taken before the current ball is unlocked. A first-time ball when two are
         // already owned therefore hits the total >= 2 branch.

@@ -202,9 +202,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
         SingletonMonoBehaviour<BGMManager>.Instance.FadeOutBGM (string.Empty);
 
-		float repairTime = 1f;
 		// Waits one second before moving to Result.
-		StartCoroutine (MonoBehaviorExtentsion.DelayMethod (this, repairTime, () => {
+		StartCoroutine (this.DelayMethod (1f, () => {
 			SingletonMonoBehaviour<SceneNavigator>.Instance.MoveSceneFade ("Result");
 		}));
     }

@@ -9,7 +9,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
 	private static void CreateSelf()
 	{
-		var _ = new GameObject("MainManager", typeof(MainManager));
+		new GameObject("MainManager", typeof(MainManager));
 	}
 
 	protected override void Init()

@@ -41,7 +41,7 @@ public static class ProbabilityCalclator
         Dictionary<T, float> floatDict = new Dictionary<T, float>();
         foreach (KeyValuePair<T, int> pair in targetDict)
         {
-            floatDict.Add(pair.Key, (float)pair.Value);
+            floatDict.Add(pair.Key, pair.Value);
         }
 
         return DetermineFromDict(floatDict);

@@ -78,7 +78,7 @@ public class SceneNavigator : SingletonMonoBehaviour<SceneNavigator>
 		}
 
 		// Only moves from LevelSelect or Result may be redirected to Load.
-		if( !CurrentSceneName.AnyEqual(new string[]{"LevelSelect", "Result"}) )
+		if( !CurrentSceneName.AnyEqual("LevelSelect", "Result") )
 		{
 			return false;
 		}

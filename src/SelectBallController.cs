@@ -56,7 +56,7 @@ public class SelectBallController : MonoBehaviour {
 
 		float border = 1.775f;
 		
-		float rateHW = (float)Screen.height / (float)Screen.width;
+		float rateHW = (float)Screen.height / Screen.width;
 
 		// The orthographic size falls from 5 toward 4 as the height/width ratio moves away from
 		// 1.775. A ratio of 1.3333 gives distance 1.0 and size 4. A ratio of 1.7778 gives a size
@@ -149,8 +149,8 @@ public class SelectBallController : MonoBehaviour {
 				index = 1;
 			}
 			
-			GameObject instance = Instantiate (_prefapsInstance [index - 1], transform) as GameObject;
-			instance.gameObject.GetComponent<BallBehaviour> ().Index = index;
+			GameObject instance = Instantiate (_prefapsInstance [index - 1], transform);
+			instance.GetComponent<BallBehaviour> ().Index = index;
 			instance.transform.localScale = new Vector3 (MIN_SCALE, MIN_SCALE, MIN_SCALE);
 			instance.SetActive (true);
 			// A locked ball shows its children tagged LockBall.
@@ -179,7 +179,7 @@ public class SelectBallController : MonoBehaviour {
 			obj.transform.position = new Vector3(obj.transform.position.x, 0, obj.transform.position.z);
 			// The ball jumps 2 units high every 0.5 s, endlessly. The object is the tween id, and
 			// inactiveBall pauses the tween by that id.
-			Sequence accelerator = obj.transform.DOJump(new Vector3(obj.transform.position.x, 0, obj.transform.position.z), 2f, 1, 0.5f).SetLoops(-1).SetId(obj);
+			obj.transform.DOJump(new Vector3(obj.transform.position.x, 0, obj.transform.position.z), 2f, 1, 0.5f).SetLoops(-1).SetId(obj);
 		}
 	}
 	
@@ -373,11 +373,8 @@ public class SelectBallController : MonoBehaviour {
 		// Scale runs linearly from MAX_SCALE at x 0 down to MIN_SCALE at |x| 2 or more. At x 1 the
 		// scale is 1.025.
 		foreach (GameObject obj in _characters) {
-			float pos1 = Mathf.Abs(obj.transform.position.x);
-			float pos2 = Mathf.Abs(obj.transform.position.x);
-			float pos3 = Mathf.Min(pos1, pos2);
-			float pos4 = Mathf.Abs(-SCALE_MIN_POS_RIGHT);
-			float factor = 1 - pos3 / pos4;
+			float distance = Mathf.Abs(obj.transform.position.x);
+			float factor = 1 - distance / SCALE_MIN_POS_RIGHT;
 			factor = Mathf.Max(factor, 0);
 			factor = Mathf.Min(factor, 1);
 
@@ -409,8 +406,8 @@ public class SelectBallController : MonoBehaviour {
 					num = 1;
 				}
 				
-				GameObject instance = Instantiate (_prefapsInstance [num - 1], transform) as GameObject;
-				instance.gameObject.GetComponent<BallBehaviour> ().Index = num;
+				GameObject instance = Instantiate (_prefapsInstance [num - 1], transform);
+				instance.GetComponent<BallBehaviour> ().Index = num;
 				instance.transform.localScale = new Vector3 (MIN_SCALE, MIN_SCALE, MIN_SCALE);
 				instance.SetActive (true);
 				if (!UserData.isUnlockBall (num))
@@ -448,8 +445,8 @@ public class SelectBallController : MonoBehaviour {
 					num = MAX_NUMBER_CHARACTER;
 				}
 				
-				GameObject instance = Instantiate(_prefapsInstance[num - 1], transform) as GameObject;
-				instance.gameObject.GetComponent<BallBehaviour>().Index = num;
+				GameObject instance = Instantiate(_prefapsInstance[num - 1], transform);
+				instance.GetComponent<BallBehaviour>().Index = num;
 				instance.transform.localScale = new Vector3(MIN_SCALE, MIN_SCALE, MIN_SCALE);
 				instance.SetActive(true);
 				if (!UserData.isUnlockBall (num))

@@ -160,9 +160,8 @@ public static class UserData
 
 	public static int getLastUseBall()
 	{
-		string key = KEY_LAST_USING_BALL;
 		// A missing key reads as 0, so the result is never below 1.
-		return Mathf.Max(1, PlayerPrefs.GetInt(key));
+		return Mathf.Max(1, PlayerPrefs.GetInt(KEY_LAST_USING_BALL));
 	}
 
 	public static void setLastUseBall(int index)
@@ -243,22 +242,19 @@ public static class UserData
 
 	public static void setCurrentBall(int index)
 	{
-		string key = KEY_CURRENT_BALL;
-		PlayerPrefs.SetInt(key, index);
+		PlayerPrefs.SetInt(KEY_CURRENT_BALL, index);
 		PlayerPrefs.Save();
 	}
 
 	public static int getNewGachaBall()
 	{
-		string key = KEY_GACHA_BALL;
 		// Returns 0 when nothing has been stored.
-		return PlayerPrefs.GetInt(key);
+		return PlayerPrefs.GetInt(KEY_GACHA_BALL);
 	}
 
 	public static void setNewGachaBall(int index)
 	{
-		var key = KEY_GACHA_BALL;
-		PlayerPrefs.SetInt(key, index);
+		PlayerPrefs.SetInt(KEY_GACHA_BALL, index);
 		PlayerPrefs.Save();
 	}
 
@@ -377,7 +373,6 @@ public static class UserData
 
 	public static int getTotalSecondPlayGame()
 	{
-		var key = KEY_TOTAL_SECOND;
-		return PlayerPrefs.GetInt(key);
+		return PlayerPrefs.GetInt(KEY_TOTAL_SECOND);
 	}
 }
