@@ -24,12 +24,12 @@ public static class ProbabilityCalclator
         // Scale by the number of decimal places so fractional percents stay exact. For 12.5 there
         // is one decimal, so offset is 10, the draw is 0..999, and it succeeds below 125.
         int offset = (int)Mathf.Pow(10, decimalCount);
-        int hyakuBairiKoudateKazu = 100 * offset;
-        int percentKouho = (int)(offset * percent);
+        int scaledHundred = 100 * offset;
+        int scaledPercent = (int)(offset * percent);
 
         // The int overload of Random.Range excludes the upper bound, so 100 always succeeds and 0
         // never does.
-        return UnityEngine.Random.Range(0, hyakuBairiKoudateKazu) < percentKouho;
+        return UnityEngine.Random.Range(0, scaledHundred) < scaledPercent;
     }
 
     /// <summary>
@@ -53,15 +53,15 @@ public static class ProbabilityCalclator
     public static T DetermineFromDict<T>(Dictionary<T, float> targetDict)
     {
         // 母数を確認する。
-        float hiritsu = 0f;
+        float totalWeight = 0f;
         foreach(float num in targetDict.Values)
         {
-            hiritsu += num;
+            totalWeight += num;
         }
 
         // Keys are checked in dictionary order. With weights 1 and 3 the total is 4, and a draw of
         // 2.5 passes the first key and lands on the second.
-        float luckCount = UnityEngine.Random.Range(0f, hiritsu);
+        float luckCount = UnityEngine.Random.Range(0f, totalWeight);
         foreach (KeyValuePair<T, float> pair in targetDict)
         {
             luckCount -= pair.Value;

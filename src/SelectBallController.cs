@@ -474,25 +474,25 @@ public class SelectBallController : MonoBehaviour {
 		{
 			// Snap-back covers the remaining offset at a rate of one full offset per 0.1 s. Within
 			// 0.075 it jumps the rest and re-enables the buttons.
-			float _value = _currentMiddleObj.transform.position.x;
+			float offset = _currentMiddleObj.transform.position.x;
 			
-			_value *= -1;
+			offset *= -1;
 			
-			if (Mathf.Abs (_value) <= 0.075f)
+			if (Mathf.Abs (offset) <= 0.075f)
 			{
 				_canTapButton = true;
 				_shouldMoveBack = false;
 				
 				foreach(GameObject obj in _characters)
 				{
-					obj.transform.AddLoacalPositionX(_value);
+					obj.transform.AddLoacalPositionX(offset);
 				}
 
 				return;
 			}
 			
 			float duration = 0.1f;
-			float value = _value * Time.deltaTime / duration;
+			float value = offset * Time.deltaTime / duration;
 			
 			foreach(GameObject obj in _characters)
 			{
@@ -515,13 +515,13 @@ public class SelectBallController : MonoBehaviour {
 			
 			if (first.phase == TouchPhase.Moved) {
 				
-				Vector3 _moved = Camera.main.ScreenToWorldPoint(first.position);
+				Vector3 movedPosition = Camera.main.ScreenToWorldPoint(first.position);
 				
-				float value = _moved.x - _touchBeganPostion.x;
+				float value = movedPosition.x - _touchBeganPostion.x;
 				
 				// The start point follows each move. On release, toMoveValue is only the distance
 				// since the last Moved event, and that becomes the flick speed.
-				_touchBeganPostion = _moved;
+				_touchBeganPostion = movedPosition;
 				
 				foreach(GameObject obj in _characters)
 				{

@@ -11,14 +11,12 @@ public static class StringUtility
         var randomStr = new StringBuilder(length);
         var random = new Random();
 
-        var Consonant = "abcdefghijklmnopqrstuvwxyz";
+        var letters = "abcdefghijklmnopqrstuvwxyz";
 
         // Each letter is drawn on its own from the 26 lowercase letters, so repeats can occur.
         for (int i = 0; i < length; i++)
         {
-            var rand = random.Next(Consonant.Length);
-            var cha = Consonant[rand];
-            randomStr.Append(cha);
+            randomStr.Append(letters[random.Next(letters.Length)]);
         }
 
         return randomStr.ToString();
